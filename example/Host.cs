@@ -65,8 +65,6 @@ public class Host {
 		player.highscoreText = WithRenderer<TextMesh>("Highscore");
 		player.distanceText = WithRenderer<TextMesh>("Distance");
 		player.JumpText = WithRenderer<TextMesh>("Jump");
-		player.lowJump = new AudioClip { name = "lowJump" };
-		player.mediumJump = new AudioClip { name = "mediumJump" };
 		player.highJump = new AudioClip { name = "highJump" };
 		Send(objects, "Start");
 	}

@@ -23,6 +23,7 @@ public class PlayerScript : MonoBehaviour {
 	public float jumpBuildSpeed = 0.5f;
 	
 	private float textureSlowdownV = 0;
+	private float textureSlowdownV2 = 0;
 	public float resetTimeAfterFall = 2.5f;	
 	
 	public Swipe SwipeClass;
@@ -103,7 +104,7 @@ public class PlayerScript : MonoBehaviour {
 		
 		if (fall) {//slowdown
 			groundTextureScript.moveSpeed = Mathf.SmoothDamp(groundTextureScript.moveSpeed, 0, ref textureSlowdownV, 0.4f);
-			groundTextureScript2.moveSpeed = Mathf.SmoothDamp(groundTextureScript.moveSpeed, 0, ref textureSlowdownV, 0.4f);
+			groundTextureScript2.moveSpeed = Mathf.SmoothDamp(groundTextureScript2.moveSpeed, 0, ref textureSlowdownV2, 0.4f);
 		}
 		
 		//jumping
@@ -234,11 +235,11 @@ public class PlayerScript : MonoBehaviour {
 				if (transform.position.x < 0) {
 					// After a wall hit the sideways lean is cleared and sideways velocity is
 					// flipped away from the wall and doubled.
-					leanVector = new Vector3(leanVectorVelocity.x, 0, 0);
+					leanVector = new Vector3(leanVector.x, 0, 0);
 					leanVectorVelocity = new Vector3(leanVectorVelocity.x, 0, -Mathf.Abs(leanVectorVelocity.z * 2));	
 				}
 				if (transform.position.x > 0) {
-					leanVector = new Vector3(leanVectorVelocity.x, 0, 0);
+					leanVector = new Vector3(leanVector.x, 0, 0);
 					leanVectorVelocity = new Vector3(leanVectorVelocity.x, 0, Mathf.Abs(leanVectorVelocity.z * 2));
 				}
 			}

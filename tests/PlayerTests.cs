@@ -81,14 +81,16 @@ public class PlayerTests {
 	}
 	
 	[Fact]
-	public void SideWallSendsTheSidewaysLeanAwayDoubled() {
+	public void SideWallSendsTheSidewaysLeanAwayDoubledAndKeepsTheForwardLean() {
 		foreach (var keys in new[] { "Horizontal=1", "Horizontal=-1" }) {
 			host = new Host();
-			host.Line("20 " + keys);
+			host.Line("20 Vertical=1 " + keys);
 			var towardWall = player.leanVectorVelocity.z;
+			var forward = lean.x;
 			Assert.True(player.transform.position.x * towardWall < 0);
 			host.Line("1 hit=SideWall");
 			Assert.InRange(player.leanVectorVelocity.z / towardWall, -2.01f, -2);
+			Assert.InRange(lean.x - forward, 0, 0.2f);
 		}
 	}
 	
